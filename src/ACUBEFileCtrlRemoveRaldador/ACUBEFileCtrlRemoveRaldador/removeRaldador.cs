@@ -300,7 +300,7 @@ namespace ACUBEFileCtrlRemoveRaldador
             if (delFileExist(filePath2n))
             {
                 delFile(filePath2n);
-                Console.WriteLine("[INFO] ACUBE FileCtrl의 Downloaded Program Files\\AcubeFileCtrlEx 경로의 AcubeFileCtrl.inf 파일 정보를 삭제하였습니다. ");
+                Console.WriteLine("[INFO] ACUBE FileCtrl의 Downloaded Program Files\\AcubeFileCtrlOnEx 경로의 AcubeFileCtrl.ocx 파일 정보를 삭제하였습니다. ");
             }
 
 
@@ -309,7 +309,7 @@ namespace ACUBEFileCtrlRemoveRaldador
             if (delFileExist(filePath2i))
             {
                 delFile(filePath2i);
-                Console.WriteLine("[INFO] ACUBE FileCtrl의 Downloaded Program Files\\AcubeFileCtrlEx 경로의 AcubeFileCtrl.inf 파일 정보를 삭제하였습니다. ");
+                Console.WriteLine("[INFO] ACUBE FileCtrl의 Downloaded Program Files\\AcubeFileCtrlOnEx 경로의 AcubeFileCtrl.inf 파일 정보를 삭제하였습니다. ");
             }
             Console.WriteLine("[INFO] ACUBE FileCtrl 삭제 후 불필요한 파일을 정리하였습니다. ");
 
