@@ -38,18 +38,24 @@ namespace ACUBEFileCtrlRemoveRaldador.Tests
             Directory.SetCurrentDirectory(dir);
         }
 
-        // Main을 실행하고 콘솔 출력을 돌려준다. 메시지 박스는 answer가 답하며, 1분 안에 끝나지 않으면 실패.
+        // Main을 실행하고 콘솔 출력을 돌려준다. 메시지 박스는 answer가 답하며, 1분 안에 끝나지 않거나 예외로 끝나면 실패.
         static string Run(Action answer, params string[] args)
         {
             StringWriter output = new StringWriter();
             TextWriter console = Console.Out;
             Console.SetOut(output);
+            Exception error = null;
             try
             {
-                Thread main = new Thread(() => AppDomain.CurrentDomain.ExecuteAssembly(Exe, args)) { IsBackground = true };
+                Thread main = new Thread(() =>
+                {
+                    try { AppDomain.CurrentDomain.ExecuteAssembly(Exe, args); }
+                    catch (Exception e) { error = e; }
+                }) { IsBackground = true };
                 main.Start();
                 answer?.Invoke();
                 Assert.True(main.Join(60000), "Main이 1분 안에 끝나지 않았습니다.\n" + output);
+                Assert.Null(error);
             }
             finally
             {
@@ -58,10 +64,10 @@ namespace ACUBEFileCtrlRemoveRaldador.Tests
             return output.ToString();
         }
 
-        // xdotool로 메시지 박스를 찾거나 키를 누른다.
-        static void Xdotool(string args)
+        // 명령을 실행한다 (xdotool로 메시지 박스를 찾거나 키를 누르고, chattr로 파일을 보호한다).
+        static void Command(string args)
         {
-            Process p = Process.Start(new ProcessStartInfo("timeout", "60 xdotool " + args) { UseShellExecute = false });
+            Process p = Process.Start(new ProcessStartInfo("timeout", "60 " + args) { UseShellExecute = false });
             p.WaitForExit();
             Assert.Equal(0, p.ExitCode);
         }
@@ -124,22 +130,40 @@ namespace ACUBEFileCtrlRemoveRaldador.Tests
         }
 
         [Fact]
-        public void MissingOcxFileAndInstallLocationAreReported()
+        public void MissingOcxFileProtectedOcxFileAndMissingInstallLocation()
         {
             MakeKey(Registry.ClassesRoot, @"CLSID\" + OcxId + @"\LocalServer32", "", Path.Combine(dir, "none\\AcubeFileCtrl.ocx"));
+            // 삭제할 수 없는 OCX 파일 (권한 없음)
+            string ocx = MakeFile("ocx\\AcubeFileCtrl.ocx");
+            MakeKey(Registry.ClassesRoot, @"CLSID\" + OcxDerivedId + @"\InprocServer32", "", ocx);
+            Command("chattr +i \"" + ocx + "\"");
+            // InstallLocation 값이 없는 설치 정보 (Wow6432Node 아래, 그리고 32bit 경로 아래)
             string setup = Path.GetDirectoryName(MakeFile("setup/setup.exe"));
             string exeId = "{65BA5DBC-AFCD-4a3c-B267-4C4A3F44474D}";
             MakeKey(Registry.LocalMachine, Uninstall + exeId, "UninstallString", "\"" + setup + "/setup.exe\" UNINSTALL");
-
-            string output = Run(null, "N", "N", "Y");
+            string setup32 = Path.GetDirectoryName(MakeFile("setup32/setup.exe"));
+            string exeId32 = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{0B510C9B-D470-46e3-AA01-954418ED056D}";
+            MakeKey(Registry.LocalMachine, exeId32, "UninstallString", "\"" + setup32 + "/setup.exe\" UNINSTALL");
+            string output;
+            try
+            {
+                output = Run(null, "N", "N", "Y");
+            }
+            finally
+            {
+                Command("chattr -i \"" + ocx + "\"");
+            }
 
             Assert.Contains("ACUBE FileCtrl 레지스트리를 찾은 OCX 파일이 존재하지 않습니다.", output);
             Assert.False(KeyExists(Registry.ClassesRoot, @"CLSID\" + OcxId));
-            Assert.Contains("[INFO] unInstallRegInfoFind 호출 중에 에러가 발생했습니다.", output);
-            Assert.True(Directory.Exists(setup));
-            Assert.True(KeyExists(Registry.LocalMachine, Uninstall + exeId));
+            Assert.Contains("[INFO] delFile 호출 중에 에러가 발생했습니다.", output);
+            Assert.True(File.Exists(ocx));
+            Assert.False(KeyExists(Registry.ClassesRoot, @"CLSID\" + OcxDerivedId));
+            Assert.False(Directory.Exists(setup));
+            Assert.False(Directory.Exists(setup32));
+            Assert.False(KeyExists(Registry.LocalMachine, Uninstall + exeId));
+            Assert.False(KeyExists(Registry.LocalMachine, exeId32));
             Assert.Contains("[INFO] ACUBE FileCtrl EXE 버전 수동 삭제를 처리하였습니다.", output);
-            Registry.LocalMachine.DeleteSubKeyTree(Uninstall + exeId);
         }
 
         [Fact]
@@ -162,17 +186,17 @@ namespace ACUBEFileCtrlRemoveRaldador.Tests
             try
             {
                 // "아니오": 아무것도 삭제하지 않고 종료
-                Run(() => { Xdotool("search --sync --onlyvisible --name \"ACUBE File Control\""); Xdotool("key Tab Return"); }, "Y", "Y", "N");
+                Run(() => { Command("xdotool search --sync --onlyvisible --name \"ACUBE File Control\""); Command("xdotool key Tab Return"); }, "Y", "Y", "N");
                 Assert.False(iexplore.HasExited);
                 Assert.True(KeyExists(Registry.LocalMachine, Quavilor));
 
                 // "예": IE 강제 종료 후 삭제, 완료 메시지 박스는 확인으로 닫는다
                 string output = Run(() =>
                 {
-                    Xdotool("search --sync --onlyvisible --name \"ACUBE File Control\"");
-                    Xdotool("key Return");
-                    Xdotool("search --sync --onlyvisible --name \"^OK$\"");
-                    Xdotool("key Return");
+                    Command("xdotool search --sync --onlyvisible --name \"ACUBE File Control\"");
+                    Command("xdotool key Return");
+                    Command("xdotool search --sync --onlyvisible --name \"^OK$\"");
+                    Command("xdotool key Return");
                 }, "Y", "Y", "N");
 
                 Assert.Contains("[INFO] 메시지 박스 출력 모드로 설정되었습니다.", output);

@@ -481,14 +481,22 @@ namespace ACUBEFileCtrlRemoveRaldador
 
             foreach (System.Diagnostics.Process p in ps)
             {
-                // Exe 설치방식의 프로세스 삭제
-                if (p.ProcessName.Equals("iexplore"))
+                try
                 {
-                    p.Kill();
+                    // Exe 설치방식의 프로세스 삭제
+                    if (p.ProcessName.Equals("iexplore"))
+                    {
+                        p.Kill();
+                    }
+                    if (p.ProcessName.Equals("ACUBEFileCtrl"))
+                    {
+                        p.Kill();
+                    }
                 }
-                if (p.ProcessName.Equals("ACUBEFileCtrl"))
+                catch (Exception ex)
                 {
-                    p.Kill();
+                    // 그 사이에 종료되었거나 권한이 없는 프로세스는 건너뛴다.
+                    Console.WriteLine("[INFO] processInfoKill 호출 중에 에러가 발생했습니다. {0}", ex.Message);
                 }
             }
         }
@@ -677,7 +685,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                 {
                     Console.WriteLine("[INFO] unInstallRegFind Check(64). {0}", shellFind);
                 }
-                Object firstGetValView = Registry.GetValue(shellFind, "UninstallString", -1);
+                Object firstGetValView = Registry.GetValue(shellFind, "UninstallString", null);
                 if (firstGetValView == null)
                 {
                     if (logViewFlag)
@@ -686,7 +694,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                     }
                     // 32bit 찾기
                     string shellFind2 = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\" + cid;
-                    firstGetValView = Registry.GetValue(shellFind2, "UninstallString", -1);
+                    firstGetValView = Registry.GetValue(shellFind2, "UninstallString", null);
 
                     if ( firstGetValView != null){
 						// 최근버전
@@ -695,7 +703,7 @@ namespace ACUBEFileCtrlRemoveRaldador
 						
 						if ( !cid.Equals("{3B891FD1-4474-4533-B921-CDFCF76836CD}") )
 						{
-							folderInfo = (string)Registry.GetValue(shellFind2, "InstallLocation", -1);
+							folderInfo = (string)Registry.GetValue(shellFind2, "InstallLocation", null);
 						}
 						else if ( Is64BitMode() )
 						{
@@ -719,7 +727,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                    string folderInfo = "";
                    if (!cid.Equals("{3B891FD1-4474-4533-B921-CDFCF76836CD}"))
                    {
-                       folderInfo = (string)Registry.GetValue(shellFind, "InstallLocation", -1);
+                       folderInfo = (string)Registry.GetValue(shellFind, "InstallLocation", null);
                    }
                    else if (Is64BitMode())
                    {
@@ -887,6 +895,10 @@ namespace ACUBEFileCtrlRemoveRaldador
             {
                 System.Console.WriteLine("[INFO] delFile 호출 중에 에러가 발생했습니다. \"{0}\":\n" + ioe.Message);
             }
+            catch (UnauthorizedAccessException uae)
+            {
+                System.Console.WriteLine("[INFO] delFile 호출 중에 에러가 발생했습니다. \"{0}\":\n" + uae.Message);
+            }
         }
 
         /// <summary>
@@ -933,6 +945,10 @@ namespace ACUBEFileCtrlRemoveRaldador
             catch (IOException ioe)
             {
                 Console.WriteLine(ioe.Message);
+            }
+            catch (UnauthorizedAccessException uae)
+            {
+                Console.WriteLine(uae.Message);
             }
         }
 
