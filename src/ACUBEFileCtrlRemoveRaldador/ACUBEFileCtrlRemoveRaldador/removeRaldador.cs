@@ -123,9 +123,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                             elapsedTime += 100;
 
                             // iexplore Process가 실행중이면 true / 종료되었으면 false
-                            String valIeProcessExe = "iexplore";
-
-                            bool checkIeProcessIng = myVerInfo.processIEIngFlag(valIeProcessExe, elapsedTime, "ie");
+                            bool checkIeProcessIng = myVerInfo.processIEIngFlag("iexplore", elapsedTime, "ie");
 
                             if (checkIeProcessIng == false)
                             {
@@ -198,8 +196,7 @@ namespace ACUBEFileCtrlRemoveRaldador
             {
                 foreach (string val in clsidDelClsidOcxAry)
                 {
-                    string filePath = "";
-                    filePath = GetFilePathOfActiveX(val);
+                    string filePath = GetFilePathOfActiveX(val);
 
                     // 1.미설치된 버전 정보
                     Console.WriteLine("\r\n---------------------------------------------------------------");
@@ -823,8 +820,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                     {
 
                         elapsedTime += 100;
-                        String sVal = "setup";
-                        bool vProcessRetBool = processIngFlag(sVal, elapsedTime, unInstallShell_ID);
+                        bool vProcessRetBool = processIngFlag("setup", elapsedTime, unInstallShell_ID);
 
                         if (vProcessRetBool == false)
                         {
@@ -985,11 +981,10 @@ namespace ACUBEFileCtrlRemoveRaldador
         /// <summary>
         /// 파일경로 가져오기
         /// </summary>
-        /// <param name="comName">ocx CLSID</param>
+        /// <param name="comID">ocx CLSID</param>
         /// <returns>value</returns>
-        private static string GetFilePathOfActiveX(string comName)
+        private static string GetFilePathOfActiveX(string comID)
         {
-            string comID = comName;
             RegistryKey comKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + comID + "\\LocalServer32");
             if (comKey == null)
                 comKey = Registry.ClassesRoot.OpenSubKey("CLSID\\" + comID + "\\InprocServer32");
