@@ -27,7 +27,7 @@ namespace ACUBEFileCtrlRemoveRaldador
 
             // args 파라미터 확인
             // -----------------------------------------------------------
-            removeRaldador myVerInfo = new removeRaldador();
+            removeRaldador remover = new removeRaldador();
 
             bool logFlag = true; // 메시지박스 출력여부 이니셜 모드
             bool silentModeFlag = false; // 콘솔 show여부 이니셜 모드
@@ -105,7 +105,7 @@ namespace ACUBEFileCtrlRemoveRaldador
             if (checkActive)
             {
                 // Exe 형태 미삭제 정보 확인
-                retIeUse = myVerInfo.ieExeFlag();
+                retIeUse = remover.ieExeFlag();
                 if (retIeUse == true)
                 {
 
@@ -123,7 +123,7 @@ namespace ACUBEFileCtrlRemoveRaldador
                             elapsedTime += 100;
 
                             // iexplore Process가 실행중이면 true / 종료되었으면 false
-                            bool checkIeProcessIng = myVerInfo.processIEIngFlag("iexplore", elapsedTime, "ie");
+                            bool checkIeProcessIng = remover.processIEIngFlag("iexplore", elapsedTime, "ie");
 
                             if (checkIeProcessIng == false)
                             {
@@ -152,17 +152,17 @@ namespace ACUBEFileCtrlRemoveRaldador
 
                         //메인처리
 
-                        myVerInfo.removeProcessMainProcess(logFlag, silentModeFlag);
+                        remover.removeProcessMainProcess(logFlag, silentModeFlag);
 
                     }
                     return;
                 }
 
-                myVerInfo.removeProcessMainProcess(logFlag, silentModeFlag);
+                remover.removeProcessMainProcess(logFlag, silentModeFlag);
             }
             else
             {
-                myVerInfo.removeProcessMainProcess(logFlag, silentModeFlag);
+                remover.removeProcessMainProcess(logFlag, silentModeFlag);
             }
         }
 
