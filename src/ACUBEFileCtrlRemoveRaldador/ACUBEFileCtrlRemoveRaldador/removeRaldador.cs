@@ -879,10 +879,10 @@ namespace ACUBEFileCtrlRemoveRaldador
         /// <summary>
         /// 파일정보삭제
         /// </summary>
-        /// <param name="dllPath">삭제할 경로</param>
-        public static void delFile(string dllPath)
+        /// <param name="filePath">삭제할 경로</param>
+        public static void delFile(string filePath)
         {
-            FileInfo file = new FileInfo(dllPath);
+            FileInfo file = new FileInfo(filePath);
             try
             {
                 file.Delete();
@@ -900,12 +900,12 @@ namespace ACUBEFileCtrlRemoveRaldador
         /// <summary>
         /// 파일체크체크
         /// </summary>
-        /// <param name="dllPath">삭제할 경로</param>
+        /// <param name="filePath">삭제할 경로</param>
         /// <returns>flag</returns>
-        public static bool delFileExist(string dllPath)
+        public static bool delFileExist(string filePath)
         {
             bool flag = false;
-            FileInfo file = new FileInfo(dllPath);
+            FileInfo file = new FileInfo(filePath);
             try
             {
                 if (file.Exists)
@@ -929,14 +929,14 @@ namespace ACUBEFileCtrlRemoveRaldador
         /// <summary>
         /// 폴더삭제
         /// </summary>
-        /// <param name="dllPath">삭제할 경로</param>
-        public static void delDir(string dllPath)
+        /// <param name="dirPath">삭제할 경로</param>
+        public static void delDir(string dirPath)
         {
-            DirectoryInfo file = new DirectoryInfo(dllPath);
+            DirectoryInfo dir = new DirectoryInfo(dirPath);
             try
             {
-                file.Delete(true);
-                System.Console.WriteLine("[INFO] ACUBE File EXE 버전 컨트롤 설치 폴더를 삭제하였습니다. {0} ", dllPath);
+                dir.Delete(true);
+                System.Console.WriteLine("[INFO] ACUBE File EXE 버전 컨트롤 설치 폴더를 삭제하였습니다. {0} ", dirPath);
             }
             catch (IOException ioe)
             {
@@ -951,21 +951,21 @@ namespace ACUBEFileCtrlRemoveRaldador
         /// <summary>
         /// 폴더 체크
         /// </summary>
-        /// <param name="dllPath">삭제할 경로</param>
+        /// <param name="dirPath">삭제할 경로</param>
         /// <returns>flag</returns>
-        public static bool delDirExist(string dllPath)
+        public static bool delDirExist(string dirPath)
         {
             bool flag = false;
-            DirectoryInfo file = new DirectoryInfo(dllPath);
+            DirectoryInfo dir = new DirectoryInfo(dirPath);
             try
             {
-                if (file.Exists)
+                if (dir.Exists)
                 {
                     flag = true;
                 }
                 else
                 {
-                    System.Console.WriteLine("[INFO] ACUBE File EXE 버전 컨트롤 설치 폴더가 존재하지 않습니다. {0} ", dllPath);
+                    System.Console.WriteLine("[INFO] ACUBE File EXE 버전 컨트롤 설치 폴더가 존재하지 않습니다. {0} ", dirPath);
                     flag = false;
                 }
 
@@ -1041,17 +1041,17 @@ namespace ACUBEFileCtrlRemoveRaldador
                 }
                 else if ("HKEY_CURRENT_USER".Equals(div))
                 {
-                    RegistryKey localMachKey = Registry.CurrentUser;
-                    RegistryKey localMachineSubKey = localMachKey.OpenSubKey(regKey, true);
-                    if (localMachineSubKey == null)
+                    RegistryKey currentUserKey = Registry.CurrentUser;
+                    RegistryKey currentUserSubKey = currentUserKey.OpenSubKey(regKey, true);
+                    if (currentUserSubKey == null)
                     {
                         System.Console.WriteLine("[INFO] Delete Registry Info : regKey > {0} 값의 레지스트리 정보가 존재하지 않습니다. ", regKey);
                         returnFlag = true;
                     }
                     else
                     {
-                        System.Console.WriteLine("[INFO] Delete Registry Info : regKey > {0}, Name > {1} 값의 레지스트리 정보를 삭제하였습니다. ", regKey, localMachineSubKey.Name);
-                        localMachKey.DeleteSubKeyTree(regKey);
+                        System.Console.WriteLine("[INFO] Delete Registry Info : regKey > {0}, Name > {1} 값의 레지스트리 정보를 삭제하였습니다. ", regKey, currentUserSubKey.Name);
+                        currentUserKey.DeleteSubKeyTree(regKey);
                     }
                 }
             }
